@@ -44,6 +44,7 @@ public class GeneralScript : MonoBehaviour {
 		// Must run after buttonManager is assigned, because it reads and writes that component's
 		// stopFx and stopMusic.
 		LoadValues();
+		startSound();
         //Instantiate Title Screen
         GameObject titleScreen = Instantiate(Resources.Load("TitleScreen")) as GameObject;
         // The title screen is parented to the camera with a zero local offset, so it moves with

@@ -1,0 +1,7 @@
+/// <summary>
+/// Ids of the ads the game shows.
+/// </summary>
+public class AdsSettings
+{
+    public static string bannerPreloader = "FullScreenPreloader";
+}
