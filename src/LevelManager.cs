@@ -225,6 +225,7 @@ public class LevelManager : MonoBehaviour
         currentMission = 1;
         
         gameOver = false;
+        paused = false;
         missionUpdate = false;
         startRace = false;
         timeOrDamageMission = false;
