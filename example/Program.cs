@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The host: starts the game at its Start scene, then plays one command a line (README.md lists
-/// them) as the player's input and the physics' events, each followed by 0.1 s of frames.
+/// them) as the player's input and the physics' events, each but wait followed by 0.1 s of frames.
 /// </summary>
 public static class Program
 {
