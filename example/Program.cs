@@ -46,10 +46,18 @@ public static class Program
                     Engine.Click(button);
                 break;
             case "key":
-                Engine.Press(Enum.Parse<KeyCode>(argument));
+                if (Enum.TryParse(argument, out KeyCode key))
+                    Engine.Press(key);
+                else
+                    Console.WriteLine("Unknown key: " + argument);
                 break;
             case "wait":
                 frames = (int)Math.Round(float.Parse(argument, CultureInfo.InvariantCulture) / frame);
+                break;
+            case "hit" when car == null:
+            case "police" when car == null:
+            case "reach" when car == null:
+                Console.WriteLine("No car in this scene");
                 break;
             case "hit":
                 car.SendMessage("OnCollisionEnter", new Collision(null, new Vector3(float.Parse(argument, CultureInfo.InvariantCulture), 0, 0)));
