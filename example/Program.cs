@@ -71,8 +71,11 @@ public static class Program
                 break;
             case "reach":
                 for (int i = 1; i <= 3; i++)
-                    if (GameObject.Find("Mission" + i) != null)
-                        car.SendMessage("OnTriggerEnter", GameObject.Find("Mission" + i).GetComponent<Collider>());
+                {
+                    GameObject mission = GameObject.Find("Mission" + i);
+                    if (mission != null)
+                        car.SendMessage("OnTriggerEnter", mission.GetComponent<Collider>());
+                }
                 break;
             case "pause":
             case "resume":
