@@ -426,6 +426,8 @@ public class LevelManager : MonoBehaviour
     {
         if (playLoading)
         {
+            // A pause may have left timeScale at 0; the loading screen must not run frozen.
+            Time.timeScale = 1;
             //status neutru
             playLoading = false;
 

@@ -222,7 +222,12 @@ public class GameTests
     {
         PlayLevel(4, "key UpArrow", "reach", "click CloseHint", "hit 31", "reach", "wait 4");
         AdvertisementManager.wifiActive = true;
-        Play("click RestartLevel", "wait 5", "click CloseHint", "click Pause", "click RestartLevelMenu");
+        Play("click RestartLevel", "wait 5", "click CloseHint", "click Pause");
+        Engine.Click(GameObject.Find("RestartLevelMenu"));
+        Engine.Frame(1f / 30);
+        Assert.True(Active("Loading(Clone)"));
+        Assert.Equal(1, Time.timeScale);
+        Play("wait 0.1");
         Assert.Single(log.ToString().Split('\n'), line => line.StartsWith("Interstitial ad shown"));
         Assert.True(Active("Hint(Clone)"));
         Assert.Equal("Level4", Application.loadedLevelName);
