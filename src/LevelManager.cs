@@ -107,7 +107,7 @@ public class LevelManager : MonoBehaviour
         botManager = GameObject.Find("BotManager").GetComponent<BotManager>();
         averageFPS = 0;
 
-        masina = GameObject.Find("carBody").transform.parent.transform.parent.gameObject;
+        masina = GameObject.Find("carBody").transform.parent.parent.gameObject;
 
         carController = masina.GetComponent<CarController>();
         policeCarBot = GameObject.Find("PoliceCarBot");
@@ -326,7 +326,7 @@ public class LevelManager : MonoBehaviour
             }
             else
             {
-                timeLeftText.GetComponent<TextMesh>().text = timeManager.GetFormatedTime(-1).ToString();
+                timeLeftText.GetComponent<TextMesh>().text = timeManager.GetFormatedTime(-1);
             }
         }
         // missionFinish is a static flag set elsewhere. It is cleared before MissionCheck so one
